@@ -113,8 +113,8 @@ public partial class management_testProjectMainPage_FirstPage : System.Web.UI.Pa
         if (TypeReminder == "Filter")
         {
             Converter objConverter = new Converter();
-            txtStart.Text = objConverter.DateConverter(txtStart.Text, "mm/dd/yyyy");
-            txtEnd.Text = objConverter.DateConverter(txtEnd.Text, "mm/dd/yyyy");
+            string txt = objConverter.DateConverter(txtStart.Text, "mm/dd/yyyy");
+            string txt2 = objConverter.DateConverter(txtEnd.Text, "mm/dd/yyyy");
             Session["mode"] = TypeReminder;
 
             dt = oDBEngine.GetDataTable(" tbl_trans_reminder ", " rem_id AS Rid, CASE rem_sourceid WHEN 0 THEN rem_createUser ELSE 0 END AS CreaterId," +
@@ -123,7 +123,7 @@ public partial class management_testProjectMainPage_FirstPage : System.Web.UI.Pa
                                 " rem_targetUser AS TargetId,(SELECT tbl_master_user.user_name" +
                                 " FROM tbl_master_user WHERE user_id = rem_targetUser) AS Target, rem_startDate AS StartDate, rem_endDate AS EndDate, " +
                                 " rem_reminderContent AS Content, rem_displayTricker AS Tickier, CASE " +
-                                " rem_actiontaken WHEN 0 THEN 'NotAttended' ELSE 'Attended' END AS Status ", " rem_actionTaken>0 and ((rem_createUser =" + HttpContext.Current.Session["userid"] + ") OR (rem_targetUser =" + HttpContext.Current.Session["userid"] + ")) and rem_startDate between '" + SqlText(txtStart.Text) +"' and '"+ SqlText(txtEnd.Text) + "' order by rem_startDate desc ");
+                                " rem_actiontaken WHEN 0 THEN 'NotAttended' ELSE 'Attended' END AS Status ", " rem_actionTaken>0 and ((rem_createUser =" + HttpContext.Current.Session["userid"] + ") OR (rem_targetUser =" + HttpContext.Current.Session["userid"] + ")) and rem_startDate between '" + SqlText(txt) +"' and '"+ SqlText(txt2) + "' order by rem_startDate desc ");
             GridReminder.DataSource = dt.DefaultView;
             GridReminder.DataBind();
         }
