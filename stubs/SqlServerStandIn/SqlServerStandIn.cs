@@ -59,7 +59,7 @@ namespace SqlServerStandIn
         }
 
         // convert(varchar(10), d, 103) becomes convert(10, d, 103); "select top 10 ..." becomes "select ... limit 10".
-        public static string Rewrite(string sql)
+        static string Rewrite(string sql)
         {
             sql = Regex.Replace(sql, @"convert\s*\(\s*varchar\s*\(\s*(\d+)\s*\)", "convert($1", RegexOptions.IgnoreCase);
             Match top = Regex.Match(sql, @"^\s*select\s+top\s+(\d+)\s", RegexOptions.IgnoreCase);
