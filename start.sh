@@ -41,6 +41,9 @@ http {
 }
 CONF
 nginx -c "$run/nginx.conf"
-for i in $(seq 120); do curl -sf -o /dev/null http://127.0.0.1:8080/Default.aspx && break; sleep 1; done
-curl -sf -o /dev/null http://127.0.0.1:8080/Default.aspx || { cat "$run/mono.log"; exit 1; }
-echo "Sign in at http://127.0.0.1:8080/Default.aspx"
+for i in $(seq 120); do
+  curl -sf -o /dev/null http://127.0.0.1:8080/Default.aspx && { echo "Sign in at http://127.0.0.1:8080/Default.aspx"; exit 0; }
+  sleep 1
+done
+cat "$run/mono.log"
+exit 1
