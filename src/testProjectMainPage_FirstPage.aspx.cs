@@ -207,7 +207,7 @@ public partial class management_testProjectMainPage_FirstPage : System.Web.UI.Pa
         }
         if (strSplitComm[0] == "Attend")
         {
-            int i = oDBEngine.SetFieldValue(" tbl_trans_reminder ", " rem_actionTaken=1 ", " rem_id= " + SqlIdList(strSplitComm[1]));
+            int i = oDBEngine.SetFieldValue(" tbl_trans_reminder ", " rem_actionTaken=1 ", " rem_id= " + SqlIdList(strSplitComm[1]) + " and ((rem_createUser =" + HttpContext.Current.Session["userid"] + ") OR (rem_targetUser =" + HttpContext.Current.Session["userid"] + "))");
             if (i > 0)
             {
 
@@ -225,7 +225,7 @@ public partial class management_testProjectMainPage_FirstPage : System.Web.UI.Pa
             int i = 0;
             if (strSplitComm[6] != "")
             {
-                 i = oDBEngine.SetFieldValue(" tbl_trans_reminder ", " rem_targetUser='" + SqlText(strSplitComm[1]) + "',rem_startDate='" + SqlText(start) + "',rem_endDate='" + SqlText(End) + "',rem_reminderContent='" + SqlText(strSplitComm[5]) + "',rem_displayTricker='" + SqlText(strSplitComm[2]) + "',LastModifyDate='" + oDBEngine.GetDate() + "',LastModifyUser=" + HttpContext.Current.Session["userid"] + " ", " rem_id= " + SqlIdList(strSplitComm[6]));
+                 i = oDBEngine.SetFieldValue(" tbl_trans_reminder ", " rem_targetUser='" + SqlText(strSplitComm[1]) + "',rem_startDate='" + SqlText(start) + "',rem_endDate='" + SqlText(End) + "',rem_reminderContent='" + SqlText(strSplitComm[5]) + "',rem_displayTricker='" + SqlText(strSplitComm[2]) + "',LastModifyDate='" + oDBEngine.GetDate() + "',LastModifyUser=" + HttpContext.Current.Session["userid"] + " ", " rem_id= " + SqlIdList(strSplitComm[6]) + " and rem_createUser=" + HttpContext.Current.Session["userid"]);
             }
             else
             {
@@ -247,7 +247,7 @@ public partial class management_testProjectMainPage_FirstPage : System.Web.UI.Pa
             string result1 = strSplitComm[1];
             if (result1 != "")
             {
-                int i = oDBEngine.SetFieldValue(" tbl_master_message ", " msg_messageread = 1 , msg_updateddate='" + oDBEngine.GetDate() + "'", " msg_id in (" + SqlIdList(result1) + ") ");
+                int i = oDBEngine.SetFieldValue(" tbl_master_message ", " msg_messageread = 1 , msg_updateddate='" + oDBEngine.GetDate() + "'", " msg_id in (" + SqlIdList(result1) + ") and msg_targetUser=" + HttpContext.Current.Session["userid"] + " ");
                 if (i > 0)
                 {
 
@@ -273,7 +273,7 @@ public partial class management_testProjectMainPage_FirstPage : System.Web.UI.Pa
             }
             else
             {
-                string[,] name = oDBEngine.GetFieldValue(" tbl_master_message ", " (SELECT     tbl_master_user.user_name   FROM   tbl_master_user  WHERE      user_id = msg_createUser) as msgcreateUser,convert(varchar(17),msg_createdate,113),msg_content,msg_createUser,(SELECT     tbl_master_user.user_contactId   FROM   tbl_master_user  WHERE      user_id = msg_createUser) as ContactId,(select cnt_shortName from tbl_master_contact where cnt_internalId in (SELECT     tbl_master_user.user_contactId   FROM   tbl_master_user  WHERE      user_id = msg_createUser )) as displayID ", " msg_id=" + SqlIdList(result1), 6);
+                string[,] name = oDBEngine.GetFieldValue(" tbl_master_message ", " (SELECT     tbl_master_user.user_name   FROM   tbl_master_user  WHERE      user_id = msg_createUser) as msgcreateUser,convert(varchar(17),msg_createdate,113),msg_content,msg_createUser,(SELECT     tbl_master_user.user_contactId   FROM   tbl_master_user  WHERE      user_id = msg_createUser) as ContactId,(select cnt_shortName from tbl_master_contact where cnt_internalId in (SELECT     tbl_master_user.user_contactId   FROM   tbl_master_user  WHERE      user_id = msg_createUser )) as displayID ", " msg_id=" + SqlIdList(result1) + " and msg_targetUser=" + HttpContext.Current.Session["userid"], 6);
 
                 if (name.Length > 0)
                 {
@@ -287,8 +287,8 @@ public partial class management_testProjectMainPage_FirstPage : System.Web.UI.Pa
         }
         if (strSplitComm[0] == "send")
         {
-            string[,] targetUser = oDBEngine.GetFieldValue(" tbl_master_message ", " msg_createuser ", " msg_Id=" + SqlIdList(strSplitComm[1]), 1);
-            int i = oDBEngine.InsurtFieldValue(" tbl_master_message ", " msg_createuser,msg_createdate,msg_targetuser,msg_content,msg_messageread,msg_sourceid,msg_parent_msg_Id ", Session["userid"] + ",'" + oDBEngine.GetDate() + "'," + targetUser[0, 0].ToString() + ",'" + SqlText(strSplitComm[2]) + "',0,0," + SqlIdList(strSplitComm[1]));
+            string[,] targetUser = oDBEngine.GetFieldValue(" tbl_master_message ", " msg_createuser ", " msg_Id=" + SqlIdList(strSplitComm[1]) + " and msg_targetUser=" + Session["userid"], 1);
+            int i = targetUser.Length == 0 ? 0 : oDBEngine.InsurtFieldValue(" tbl_master_message ", " msg_createuser,msg_createdate,msg_targetuser,msg_content,msg_messageread,msg_sourceid,msg_parent_msg_Id ", Session["userid"] + ",'" + oDBEngine.GetDate() + "'," + targetUser[0, 0].ToString() + ",'" + SqlText(strSplitComm[2]) + "',0,0," + SqlIdList(strSplitComm[1]));
 
             if (i > 0)
             {

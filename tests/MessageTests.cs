@@ -28,6 +28,7 @@ public class MessageTests
         Assert.Equal("read~Y", await site.Callback("__Page", "read~4"));
         Assert.Contains("Lunch on Monday?</td><td>Attened", await site.Callback(Site.MessageGrid, "read"));
         Assert.Equal("read~S", await site.Callback("__Page", "read~"));
+        Assert.Equal("read~N", await site.Callback("__Page", "read~3"));
     }
 
     [Fact]
@@ -36,6 +37,8 @@ public class MessageTests
         Site site = await Site.SignIn(2);
 
         Assert.Equal("reply~M", await site.Callback("__Page", "reply~1,5"));
+        Assert.Equal("reply~N", await site.Callback("__Page", "reply~3"));
+        Assert.Equal("send~N", await site.Callback("__Page", "send~3~Tuesday works."));
         string[] reply = (await site.Callback("__Page", "reply~5")).Split('~');
         Assert.Equal(new[] { "reply", "Farid", "Can we move the meeting?", "6", "C6", "FARID" }, new[] { reply[0], reply[1], reply[3], reply[4], reply[5], reply[6] });
         Assert.StartsWith(DateTime.Now.AddHours(-1).ToString("dd MMM yyyy ", System.Globalization.CultureInfo.InvariantCulture), reply[2]);

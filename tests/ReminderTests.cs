@@ -51,6 +51,7 @@ public class ReminderTests
 
         Assert.Equal("Save~Y~Today", await site.Callback("__Page", "Save~4~Y~" + form[3] + "~" + form[4] + "~Order the desks~6"));
         Assert.Equal("Edit~4~Y~" + form[3] + "~" + form[4] + "~Order the desks~6", await site.Callback("__Page", "Edit~6"));
+        Assert.Equal("Save~N~Today", await site.Callback("__Page", "Save~4~Y~" + form[3] + "~" + form[4] + "~Order the desks~2"));
     }
 
     [Fact]
@@ -69,6 +70,7 @@ public class ReminderTests
 
         Assert.Equal("Attend~Y~Today", await site.Callback("__Page", "Attend~8"));
         Assert.Contains("Renew the licence", await site.Callback(Site.ReminderGrid, "Attended"));
+        Assert.Equal("Attend~N", await site.Callback("__Page", "Attend~4"));
     }
 
     [Theory]
