@@ -113,8 +113,8 @@ public partial class management_testProjectMainPage_FirstPage : System.Web.UI.Pa
         if (TypeReminder == "Filter")
         {
             Converter objConverter = new Converter();
-            string txt = objConverter.DateConverter(txtStart.Text, "mm/dd/yyyy");
-            string txt2 = objConverter.DateConverter(txtEnd.Text, "mm/dd/yyyy");
+            string start = objConverter.DateConverter(txtStart.Text, "mm/dd/yyyy");
+            string end = objConverter.DateConverter(txtEnd.Text, "mm/dd/yyyy");
             Session["mode"] = TypeReminder;
 
             dt = oDBEngine.GetDataTable(" tbl_trans_reminder ", " rem_id AS Rid, CASE rem_sourceid WHEN 0 THEN rem_createUser ELSE 0 END AS CreaterId," +
@@ -123,7 +123,7 @@ public partial class management_testProjectMainPage_FirstPage : System.Web.UI.Pa
                                 " rem_targetUser AS TargetId,(SELECT tbl_master_user.user_name" +
                                 " FROM tbl_master_user WHERE user_id = rem_targetUser) AS Target, rem_startDate AS StartDate, rem_endDate AS EndDate, " +
                                 " rem_reminderContent AS Content, rem_displayTricker AS Tickier, CASE " +
-                                " rem_actiontaken WHEN 0 THEN 'NotAttended' ELSE 'Attended' END AS Status ", " rem_actionTaken>0 and ((rem_createUser =" + HttpContext.Current.Session["userid"] + ") OR (rem_targetUser =" + HttpContext.Current.Session["userid"] + ")) and rem_startDate between '" + SqlText(txt) +"' and '"+ SqlText(txt2) + "' order by rem_startDate desc ");
+                                " rem_actiontaken WHEN 0 THEN 'NotAttended' ELSE 'Attended' END AS Status ", " rem_actionTaken>0 and ((rem_createUser =" + HttpContext.Current.Session["userid"] + ") OR (rem_targetUser =" + HttpContext.Current.Session["userid"] + ")) and rem_startDate between '" + SqlText(start) +"' and '"+ SqlText(end) + "' order by rem_startDate desc ");
             GridReminder.DataSource = dt.DefaultView;
             GridReminder.DataBind();
         }
@@ -244,10 +244,10 @@ public partial class management_testProjectMainPage_FirstPage : System.Web.UI.Pa
 
         if (strSplitComm[0] == "read")
         {
-            string result1 = strSplitComm[1];
-            if (result1 != "")
+            string ids = strSplitComm[1];
+            if (ids != "")
             {
-                int i = oDBEngine.SetFieldValue(" tbl_master_message ", " msg_messageread = 1 , msg_updateddate='" + oDBEngine.GetDate() + "'", " msg_id in (" + SqlIdList(result1) + ") and msg_targetUser=" + HttpContext.Current.Session["userid"] + " ");
+                int i = oDBEngine.SetFieldValue(" tbl_master_message ", " msg_messageread = 1 , msg_updateddate='" + oDBEngine.GetDate() + "'", " msg_id in (" + SqlIdList(ids) + ") and msg_targetUser=" + HttpContext.Current.Session["userid"] + " ");
                 if (i > 0)
                 {
 
@@ -264,20 +264,19 @@ public partial class management_testProjectMainPage_FirstPage : System.Web.UI.Pa
         if (strSplitComm[0] == "reply")
         {
 
-            string result1 = strSplitComm[1];
-            var l = result1;
-            string[] p = l.Split(',');
-            if (p.Length > 1)
+            string ids = strSplitComm[1];
+            string[] idList = ids.Split(',');
+            if (idList.Length > 1)
             {
                 data = "reply~M";
             }
             else
             {
-                string[,] name = oDBEngine.GetFieldValue(" tbl_master_message ", " (SELECT     tbl_master_user.user_name   FROM   tbl_master_user  WHERE      user_id = msg_createUser) as msgcreateUser,convert(varchar(17),msg_createdate,113),msg_content,msg_createUser,(SELECT     tbl_master_user.user_contactId   FROM   tbl_master_user  WHERE      user_id = msg_createUser) as ContactId,(select cnt_shortName from tbl_master_contact where cnt_internalId in (SELECT     tbl_master_user.user_contactId   FROM   tbl_master_user  WHERE      user_id = msg_createUser )) as displayID ", " msg_id=" + SqlIdList(result1) + " and msg_targetUser=" + HttpContext.Current.Session["userid"], 6);
+                string[,] message = oDBEngine.GetFieldValue(" tbl_master_message ", " (SELECT     tbl_master_user.user_name   FROM   tbl_master_user  WHERE      user_id = msg_createUser) as msgcreateUser,convert(varchar(17),msg_createdate,113),msg_content,msg_createUser,(SELECT     tbl_master_user.user_contactId   FROM   tbl_master_user  WHERE      user_id = msg_createUser) as ContactId,(select cnt_shortName from tbl_master_contact where cnt_internalId in (SELECT     tbl_master_user.user_contactId   FROM   tbl_master_user  WHERE      user_id = msg_createUser )) as displayID ", " msg_id=" + SqlIdList(ids) + " and msg_targetUser=" + HttpContext.Current.Session["userid"], 6);
 
-                if (name.Length > 0)
+                if (message.Length > 0)
                 {
-                    data = "reply~" + name[0, 0] + '~' + name[0, 1] + '~' + name[0, 2] + '~' + name[0, 3] + '~' + name[0, 4] + '~' + name[0, 5];
+                    data = "reply~" + message[0, 0] + '~' + message[0, 1] + '~' + message[0, 2] + '~' + message[0, 3] + '~' + message[0, 4] + '~' + message[0, 5];
                 }
                 else
                 {
@@ -312,12 +311,12 @@ public partial class management_testProjectMainPage_FirstPage : System.Web.UI.Pa
     protected void GridReminder_CustomCallback(object sender, ASPxGridViewCustomCallbackEventArgs e)
     {
         #region Reminder
-        string idno = e.Parameters.ToString();
+        string mode = e.Parameters.ToString();
 
-        if (idno == "Today")
+        if (mode == "Today")
         {
 
-            Session["mode"] = idno;
+            Session["mode"] = mode;
             DT = oDBEngine.GetDataTable(" tbl_trans_reminder ", " rem_id AS Rid, CASE rem_sourceid WHEN 0 THEN rem_createUser ELSE 0 END AS CreaterId," +
                                 "CASE rem_createUser WHEN 0 THEN 'System' ELSE (SELECT     tbl_master_user.user_name " +
                                 " FROM tbl_master_user WHERE user_id = rem_createUser) END AS CreateBy, rem_createDate AS CreateDate, " +
@@ -328,10 +327,10 @@ public partial class management_testProjectMainPage_FirstPage : System.Web.UI.Pa
             GridReminder.DataSource = DT.DefaultView;
             GridReminder.DataBind();
         }
-        if (idno == "Pending")
+        if (mode == "Pending")
         {
 
-            Session["mode"] = idno;
+            Session["mode"] = mode;
             DT = oDBEngine.GetDataTable(" tbl_trans_reminder ", " rem_id AS Rid, CASE rem_sourceid WHEN 0 THEN rem_createUser ELSE 0 END AS CreaterId," +
                                "CASE rem_createUser WHEN 0 THEN 'System' ELSE (SELECT     tbl_master_user.user_name " +
                                " FROM tbl_master_user WHERE user_id = rem_createUser) END AS CreateBy, rem_createDate AS CreateDate, " +
@@ -342,10 +341,10 @@ public partial class management_testProjectMainPage_FirstPage : System.Web.UI.Pa
             GridReminder.DataSource = DT.DefaultView;
             GridReminder.DataBind();
         }
-        if (idno == "Attended")
+        if (mode == "Attended")
         {
 
-            Session["mode"] = idno; 
+            Session["mode"] = mode; 
             DT = oDBEngine.GetDataTable(" tbl_trans_reminder ", " top 10 rem_id AS Rid, CASE rem_sourceid WHEN 0 THEN rem_createUser ELSE 0 END AS CreaterId," +
                                "CASE rem_createUser WHEN 0 THEN 'System' ELSE (SELECT     tbl_master_user.user_name " +
                                " FROM tbl_master_user WHERE user_id = rem_createUser) END AS CreateBy, rem_createDate AS CreateDate, " +
@@ -357,12 +356,12 @@ public partial class management_testProjectMainPage_FirstPage : System.Web.UI.Pa
             GridReminder.DataBind();
         }
 
-        if (idno == "Filter")
+        if (mode == "Filter")
         {
             Converter objConverter = new Converter();
-           string txt= objConverter.DateConverter(txtStart.Text, "mm/dd/yyyy");
-           string txt2 = objConverter.DateConverter(txtEnd.Text, "mm/dd/yyyy");
-            Session["mode"] = idno;
+           string start= objConverter.DateConverter(txtStart.Text, "mm/dd/yyyy");
+           string end = objConverter.DateConverter(txtEnd.Text, "mm/dd/yyyy");
+            Session["mode"] = mode;
 
             DT = oDBEngine.GetDataTable(" tbl_trans_reminder ", " rem_id AS Rid, CASE rem_sourceid WHEN 0 THEN rem_createUser ELSE 0 END AS CreaterId," +
                                 "CASE rem_createUser WHEN 0 THEN 'System' ELSE " +
@@ -370,7 +369,7 @@ public partial class management_testProjectMainPage_FirstPage : System.Web.UI.Pa
                                 " rem_targetUser AS TargetId,(SELECT tbl_master_user.user_name" +
                                 " FROM tbl_master_user WHERE user_id = rem_targetUser) AS Target, rem_startDate AS StartDate, rem_endDate AS EndDate, " +
                                 " rem_reminderContent AS Content, rem_displayTricker AS Tickier, CASE " +
-                                " rem_actiontaken WHEN 0 THEN 'NotAttended' ELSE 'Attended' END AS Status ", " rem_actionTaken>0 and ((rem_createUser =" + HttpContext.Current.Session["userid"] + ") OR (rem_targetUser =" + HttpContext.Current.Session["userid"] + ")) and rem_startDate between '" + SqlText(txt) + "' and '" + SqlText(txt2) + "' order by rem_startDate desc ");
+                                " rem_actiontaken WHEN 0 THEN 'NotAttended' ELSE 'Attended' END AS Status ", " rem_actionTaken>0 and ((rem_createUser =" + HttpContext.Current.Session["userid"] + ") OR (rem_targetUser =" + HttpContext.Current.Session["userid"] + ")) and rem_startDate between '" + SqlText(start) + "' and '" + SqlText(end) + "' order by rem_startDate desc ");
             GridReminder.DataSource = DT.DefaultView;
             GridReminder.DataBind();
         }
@@ -380,21 +379,21 @@ public partial class management_testProjectMainPage_FirstPage : System.Web.UI.Pa
     protected void GridMessage_CustomCallback(object sender, ASPxGridViewCustomCallbackEventArgs e)
     {
         #region Messager
-        string idno = e.Parameters.ToString();
+        string type = e.Parameters.ToString();
 
-        if (idno == "unRead")
+        if (type == "unRead")
         {
             FillGridM("unRead");
         }
-        if (idno == "inBox")
+        if (type == "inBox")
         {
             FillGridM("inBox");
         }
-        if (idno == "filter")
+        if (type == "filter")
         {
             FillGridM("filter");
         }
-        if (idno == "read")
+        if (type == "read")
         {
             FillGridM(Session["mode"].ToString());
         }
