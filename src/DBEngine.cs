@@ -84,7 +84,7 @@ public class DBEngine
         return Execute("update " + table + " set " + assignments + " where " + condition);
     }
 
-    public int InsurtFieldValue(string table, string fields, string values)
+    public int InsertFieldValue(string table, string fields, string values)
     {
         return Execute("insert into " + table + " (" + fields + ") values (" + values + ")");
     }

@@ -229,7 +229,7 @@ public partial class management_testProjectMainPage_FirstPage : System.Web.UI.Pa
             }
             else
             {
-                 i = oDBEngine.InsurtFieldValue(" tbl_trans_reminder ", " rem_targetUser, rem_startDate, rem_endDate, rem_reminderContent, rem_displayTricker,CreateUser,CreateDate,rem_createUser,rem_createDate,rem_actionTaken ", "'" + SqlText(strSplitComm[1]) + "','" + SqlText(start) + "','" + SqlText(End) + "','" + SqlText(strSplitComm[5]) + "','" + SqlText(strSplitComm[2]) + "'," + HttpContext.Current.Session["userid"] + ",'" + oDBEngine.GetDate() + "'," + HttpContext.Current.Session["userid"] + ",'" + oDBEngine.GetDate() + "','0'");
+                 i = oDBEngine.InsertFieldValue(" tbl_trans_reminder ", " rem_targetUser, rem_startDate, rem_endDate, rem_reminderContent, rem_displayTricker,CreateUser,CreateDate,rem_createUser,rem_createDate,rem_actionTaken ", "'" + SqlText(strSplitComm[1]) + "','" + SqlText(start) + "','" + SqlText(End) + "','" + SqlText(strSplitComm[5]) + "','" + SqlText(strSplitComm[2]) + "'," + HttpContext.Current.Session["userid"] + ",'" + oDBEngine.GetDate() + "'," + HttpContext.Current.Session["userid"] + ",'" + oDBEngine.GetDate() + "','0'");
             }
             if (i > 0)
             {
@@ -287,7 +287,7 @@ public partial class management_testProjectMainPage_FirstPage : System.Web.UI.Pa
         if (strSplitComm[0] == "send")
         {
             string[,] targetUser = oDBEngine.GetFieldValue(" tbl_master_message ", " msg_createuser ", " msg_Id=" + SqlIdList(strSplitComm[1]) + " and msg_targetUser=" + Session["userid"], 1);
-            int i = targetUser.Length == 0 ? 0 : oDBEngine.InsurtFieldValue(" tbl_master_message ", " msg_createuser,msg_createdate,msg_targetuser,msg_content,msg_messageread,msg_sourceid,msg_parent_msg_Id ", Session["userid"] + ",'" + oDBEngine.GetDate() + "'," + targetUser[0, 0].ToString() + ",'" + SqlText(strSplitComm[2]) + "',0,0," + SqlIdList(strSplitComm[1]));
+            int i = targetUser.Length == 0 ? 0 : oDBEngine.InsertFieldValue(" tbl_master_message ", " msg_createuser,msg_createdate,msg_targetuser,msg_content,msg_messageread,msg_sourceid,msg_parent_msg_Id ", Session["userid"] + ",'" + oDBEngine.GetDate() + "'," + targetUser[0, 0].ToString() + ",'" + SqlText(strSplitComm[2]) + "',0,0," + SqlIdList(strSplitComm[1]));
 
             if (i > 0)
             {
