@@ -134,20 +134,17 @@ public partial class management_testProjectMainPage_FirstPage : System.Web.UI.Pa
     void System.Web.UI.ICallbackEventHandler.RaiseCallbackEvent(string eventArgument)
     {
 
-        string mode = Session["mode"].ToString();
-        string result = eventArgument.ToString();
-        string[] strSplitComm = result.Split('~');
+        string[] strSplitComm = eventArgument.Split('~');
 
 
         if (strSplitComm[0] == "Edit")
         {
-            Session["KeyVal"] = strSplitComm[1].ToString();
+            Session["KeyVal"] = strSplitComm[1];
 
             DT = oDBEngine.GetDataTable(" tbl_trans_reminder ", " rem_id,rem_createUser,rem_targetUser,rem_displayTricker,rem_startDate,rem_endDate,rem_reminderContent,rem_actionTaken  ", " rem_id=" + SqlIdList(strSplitComm[1]));
 
             if (DT.Rows.Count > 0)
             {
-                String userid = HttpContext.Current.Session["userid"].ToString();
                 if (DT.Rows[0][1].ToString() == HttpContext.Current.Session["userid"].ToString())
                 {
                     if (DT.Rows[0]["rem_actionTaken"].ToString() == "0")
@@ -176,13 +173,12 @@ public partial class management_testProjectMainPage_FirstPage : System.Web.UI.Pa
         }
         if (strSplitComm[0] == "Delete")
         {
-            Session["KeyVal"] = strSplitComm[1].ToString();
+            Session["KeyVal"] = strSplitComm[1];
 
             DT = oDBEngine.GetDataTable(" tbl_trans_reminder ", " * ", " rem_id=" + SqlIdList(strSplitComm[1]));
 
             if (DT.Rows.Count > 0)
             {
-                String userid = HttpContext.Current.Session["userid"].ToString();
                 if (DT.Rows[0][1].ToString() == HttpContext.Current.Session["userid"].ToString())
                 {
                     if (DT.Rows[0]["rem_actionTaken"].ToString() == "0")
@@ -287,7 +283,7 @@ public partial class management_testProjectMainPage_FirstPage : System.Web.UI.Pa
         if (strSplitComm[0] == "send")
         {
             string[,] targetUser = oDBEngine.GetFieldValue(" tbl_master_message ", " msg_createuser ", " msg_Id=" + SqlIdList(strSplitComm[1]) + " and msg_targetUser=" + Session["userid"], 1);
-            int i = targetUser.Length == 0 ? 0 : oDBEngine.InsertFieldValue(" tbl_master_message ", " msg_createuser,msg_createdate,msg_targetuser,msg_content,msg_messageread,msg_sourceid,msg_parent_msg_Id ", Session["userid"] + ",'" + oDBEngine.GetDate() + "'," + targetUser[0, 0].ToString() + ",'" + SqlText(strSplitComm[2]) + "',0,0," + SqlIdList(strSplitComm[1]));
+            int i = targetUser.Length == 0 ? 0 : oDBEngine.InsertFieldValue(" tbl_master_message ", " msg_createuser,msg_createdate,msg_targetuser,msg_content,msg_messageread,msg_sourceid,msg_parent_msg_Id ", Session["userid"] + ",'" + oDBEngine.GetDate() + "'," + targetUser[0, 0] + ",'" + SqlText(strSplitComm[2]) + "',0,0," + SqlIdList(strSplitComm[1]));
 
             if (i > 0)
             {
@@ -311,7 +307,7 @@ public partial class management_testProjectMainPage_FirstPage : System.Web.UI.Pa
     protected void GridReminder_CustomCallback(object sender, ASPxGridViewCustomCallbackEventArgs e)
     {
         #region Reminder
-        string mode = e.Parameters.ToString();
+        string mode = e.Parameters;
 
         if (mode == "Today")
         {
@@ -379,7 +375,7 @@ public partial class management_testProjectMainPage_FirstPage : System.Web.UI.Pa
     protected void GridMessage_CustomCallback(object sender, ASPxGridViewCustomCallbackEventArgs e)
     {
         #region Messager
-        string type = e.Parameters.ToString();
+        string type = e.Parameters;
 
         if (type == "unRead")
         {
