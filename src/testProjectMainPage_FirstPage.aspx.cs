@@ -145,7 +145,7 @@ public partial class management_testProjectMainPage_FirstPage : System.Web.UI.Pa
 
             if (DT.Rows.Count > 0)
             {
-                if (DT.Rows[0][1].ToString() == HttpContext.Current.Session["userid"].ToString())
+                if (DT.Rows[0]["rem_createUser"].ToString() == HttpContext.Current.Session["userid"].ToString())
                 {
                     if (DT.Rows[0]["rem_actionTaken"].ToString() == "0")
                     {
@@ -179,7 +179,7 @@ public partial class management_testProjectMainPage_FirstPage : System.Web.UI.Pa
 
             if (DT.Rows.Count > 0)
             {
-                if (DT.Rows[0][1].ToString() == HttpContext.Current.Session["userid"].ToString())
+                if (DT.Rows[0]["rem_createUser"].ToString() == HttpContext.Current.Session["userid"].ToString())
                 {
                     if (DT.Rows[0]["rem_actionTaken"].ToString() == "0")
                     {
